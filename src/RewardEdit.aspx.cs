@@ -56,12 +56,12 @@ public class Reward_RewardEdit : System.Web.UI.Page
             Session["LangID"] = 2;
         }
         int lang = Convert.ToInt32(Session["LangID"]);
-        setLbTheme(lang);
 
         objConn = objDB.EstablishConnection();
 
         if (!IsPostBack)
         {
+            setLbTheme(lang);
             getDdlRewardType();
             getDdlRoundingUpType();
             txtPoint.Text = String.Format("{0:#,##0}", 1);

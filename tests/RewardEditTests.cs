@@ -23,6 +23,20 @@ public class RewardEditTests
 
     static string Value(string page, string name) => Regex.Match(page, $"value=\"([^\"]*)\" name=\"{name}\"").Groups[1].Value;
 
+    // Opens the form, fills in a valid reward with the given fields changed and submits it; returns the page that follows.
+    static async Task<string> Submit(HttpClient browser, string query, params (string name, string value)[] changes)
+    {
+        string form = await browser.GetStringAsync(Site + "RewardEdit.aspx" + query);
+        var fields = Regex.Matches(form, "name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\"")
+            .ToDictionary(hidden => hidden.Groups[1].Value, hidden => WebUtility.HtmlDecode(hidden.Groups[2].Value));
+        fields["txtName"] = "Gold Card"; fields["TxtStartDate"] = "01/12/2026"; fields["txtEndDate"] = "31/12/2026";
+        fields["DdlReward"] = "2"; fields["txtPerPrice"] = "100"; fields["txtPoint"] = "2"; fields["txtStartPrice"] = "50";
+        fields["DdlRoundingUp"] = "1"; fields["txtNote"] = "it's gold"; fields["ckRdoActive"] = "Y"; fields["bntSubmit"] = "Submit";
+        foreach (var (name, value) in changes) fields[name] = value;
+        var response = await browser.PostAsync(Site + "RewardEdit.aspx" + query, new FormUrlEncodedContent(fields));
+        return await response.Content.ReadAsStringAsync();
+    }
+
     [Fact]
     public async Task OpenTheForm()
     {
@@ -37,5 +51,26 @@ public class RewardEditTests
         Assert.Equal(new[] { "-1 -- Select Rounding Type --", "0 Round Down", "1 Round Up" }, Options(page, "DdlRoundingUp"));
         Assert.Equal("1", Value(page, "txtPoint"));
         Assert.Equal(DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), Value(page, "TxtStartDate"));
+    }
+
+    [Fact]
+    public async Task CheckTheInput()
+    {
+        string saved = Sql("select count(*) from rewardpointsetting");
+        var browser = new HttpClient();
+        foreach (var (field, value, alert) in new[] {
+            ("txtName", "", "Please insert Reward Name."),
+            ("txtPoint", "0", "Please insert point more than 0."),
+            ("txtPerPrice", "0", "Please insert point more than 0."),
+            ("txtStartPrice", "0", "Please insert point more than 0."),
+            ("txtPoint", "two", "Invalid point"),
+            ("TxtStartDate", "", "Please insert reward start date."),
+            ("DdlReward", "-1", "Please select reward type."),
+            ("DdlRoundingUp", "-1", "Please select rounding type.") })
+        {
+            Assert.Contains($"alert('{alert}');", await Submit(browser, "?StaffID=7&LangID=1", (field, value)));
+        }
+        Assert.Contains("alert('กรุณากำหนด ชื่อ Reward');", await Submit(new HttpClient(), "?StaffID=7", ("txtName", "")));
+        Assert.Equal(saved, Sql("select count(*) from rewardpointsetting"));
     }
 }

@@ -73,4 +73,18 @@ public class RewardEditTests
         Assert.Contains("alert('กรุณากำหนด ชื่อ Reward');", await Submit(new HttpClient(), "?StaffID=7", ("txtName", "")));
         Assert.Equal(saved, Sql("select count(*) from rewardpointsetting"));
     }
+
+    [Fact]
+    public async Task SaveAReward()
+    {
+        var browser = new HttpClient();
+        Assert.Contains("Reward saved, ID 1", await Submit(browser, "?StaffID=7&LangID=1"));
+        Assert.Contains("Reward saved, ID 2", await Submit(browser, "?StaffID=7&LangID=1", ("txtName", "Silver"), ("txtEndDate", ""),
+            ("txtNote", ""), ("ckRdoActive", "N"), ("DdlReward", "1"), ("DdlRoundingUp", "0")));
+        await browser.GetStringAsync(Site + "RewardManagementAdd.aspx?New=1");
+        Assert.Equal("1\tGold Card\t2026-12-01\t2026-12-31\t1\t100.00\t2.00\t50.00\t1\t2\t0\tit's gold\t7\t0\n"
+            + "2\tSilver\t2026-12-01\tNULL\t0\t100.00\t2.00\t50.00\t0\t1\t0\tNULL\t7\t0",
+            Sql("select RewardSettingID, RewardName, StartPointTime, EndPointTime, Activated, CalculatePrice, PerPoint, StartPriceForCalculatePoint,"
+                + " IsPointRoundingUp, PointBaseOn, CalculateIncludeServiceCharge, Description, UpdateBy, Deleted from rewardpointsetting order by RewardSettingID"));
+    }
 }

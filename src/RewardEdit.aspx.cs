@@ -154,7 +154,7 @@ public class Reward_RewardEdit : System.Web.UI.Page
     }
     private string getMaxRewardID()
     {
-        DataTable dt = objDB.List("select count(RewardSettingID)+1 id from rewardpointsetting", objConn);
+        DataTable dt = objDB.List("select ifnull(max(RewardSettingID),0)+1 id from rewardpointsetting", objConn);
         return dt.Rows[0]["id"].ToString();
     }
     private string checkText()
@@ -276,10 +276,10 @@ public class Reward_RewardEdit : System.Web.UI.Page
         sql +=" value( \r\n";
         sql += "'" + txtName.Text.Replace("\\", "\\\\").Replace("'", "''").ToString() + "',";    
         sql += "'" + Session["RewardID"].ToString() + "',";
-        sql += "{ d '" + Convert.ToDateTime(TxtStartDate.Text).ToString("yyyy-MM-dd") + "'},";       
+        sql += "{ d '" + DateTime.ParseExact(TxtStartDate.Text, "d/M/yyyy", CultureInfo.InvariantCulture).ToString("yyyy-MM-dd") + "'},";       
         if (txtEndDate.Text != "")
         {
-            sql += "{ d '" + Convert.ToDateTime(txtEndDate.Text).ToString("yyyy-MM-dd") + "'},";           
+            sql += "{ d '" + DateTime.ParseExact(txtEndDate.Text, "d/M/yyyy", CultureInfo.InvariantCulture).ToString("yyyy-MM-dd") + "'},";           
         }
         else
         {

@@ -21,7 +21,7 @@ namespace AjaxControlToolkit
             calendar.VisibleMonthChanged += delegate { calendar.Visible = true; };
             calendar.SelectionChanged += delegate
             {
-                ((TextBox)NamingContainer.FindControl(TargetControlID)).Text = calendar.SelectedDate.ToString(Format);
+                ((TextBox)NamingContainer.FindControl(TargetControlID)).Text = calendar.SelectedDate.ToString(Format, System.Globalization.CultureInfo.InvariantCulture);
             };
         }
         protected override void OnLoad(EventArgs e)

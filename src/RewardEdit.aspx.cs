@@ -175,7 +175,7 @@ public class Reward_RewardEdit : System.Web.UI.Page
         }
         try
         {
-            double obj = Convert.ToDouble(txtPoint.Text.ToString());
+            double obj = Convert.ToDouble(txtPoint.Text);
             if (obj <= 0)
             {
                 if (lang == 2)
@@ -187,7 +187,7 @@ public class Reward_RewardEdit : System.Web.UI.Page
                     return script = "alert('Please insert point more than 0.');";
                 }
             }
-            obj = Convert.ToDouble(txtPerPrice.Text.ToString());
+            obj = Convert.ToDouble(txtPerPrice.Text);
             if (obj <= 0)
             {
                 if (lang == 2)
@@ -199,7 +199,7 @@ public class Reward_RewardEdit : System.Web.UI.Page
                     return script = "alert('Please insert point more than 0.');";
                 }
             }
-            obj = Convert.ToDouble(txtStartPrice.Text.ToString());
+            obj = Convert.ToDouble(txtStartPrice.Text);
             if (obj <= 0)
             {
                 if (lang == 2)
@@ -268,13 +268,13 @@ public class Reward_RewardEdit : System.Web.UI.Page
             script = key;
             return;
         }
-        Session["typeReward"] = DdlReward.SelectedItem.Value.ToString();
+        Session["typeReward"] = DdlReward.SelectedItem.Value;
         Session["RewardID"] = getMaxRewardID();
         string sql = " insert into  rewardpointsetting (RewardName,RewardSettingID,StartPointTime,EndPointTime,Activated  \r\n";
         sql +=" ,CalculatePrice,PerPoint,StartPriceForCalculatePoint,IsPointRoundingUp \r\n";
         sql +=" ,PointBaseOn,CalculateIncludeServiceCharge,Description,UpdateBy,UpdateDate,Deleted ) \r\n";
         sql +=" value( \r\n";
-        sql += "'" + txtName.Text.Replace("\\", "\\\\").Replace("'", "''").ToString() + "',";    
+        sql += "'" + txtName.Text.Replace("\\", "\\\\").Replace("'", "''") + "',";    
         sql += "'" + Session["RewardID"].ToString() + "',";
         sql += "{ d '" + DateTime.ParseExact(TxtStartDate.Text, "d/M/yyyy", CultureInfo.InvariantCulture).ToString("yyyy-MM-dd") + "'},";       
         if (txtEndDate.Text != "")
@@ -296,7 +296,7 @@ public class Reward_RewardEdit : System.Web.UI.Page
         sql += "'" + txtPerPrice.Text + "',";
         sql += "'" + txtPoint.Text + "',";
         sql += "'" + txtStartPrice.Text + "',";
-        sql += "'" + DdlRoundingUp.SelectedItem.Value.ToString() + "',";
+        sql += "'" + DdlRoundingUp.SelectedItem.Value + "',";
         sql += "'" + Session["typeReward"].ToString() + "',";         
         sql += "'" + 0 + "',";
         if (txtNote.Text.Replace("'", "''") != "")

@@ -287,18 +287,18 @@ public class Reward_RewardEdit : System.Web.UI.Page
         }
         if (Request.Form["ckRdoActive"].ToString() == "Y")
         {
-            sql += "'" + 1 + "',";
+            sql += "'1',";
         }
         else
         {
-            sql += "'" + 0 + "',";
+            sql += "'0',";
         }
         sql += "'" + txtPerPrice.Text + "',";
         sql += "'" + txtPoint.Text + "',";
         sql += "'" + txtStartPrice.Text + "',";
         sql += "'" + DdlRoundingUp.SelectedItem.Value + "',";
         sql += "'" + Session["typeReward"].ToString() + "',";         
-        sql += "'" + 0 + "',";
+        sql += "'0',";
         if (txtNote.Text.Replace("'", "''") != "")
         {
             sql += "'" + txtNote.Text.Replace("\\", "\\\\").Replace("'", "''") + "',";
